@@ -43,6 +43,10 @@ namespace Torderel.Tool.ErgSteu.Cleantool
     private void MainFormLoad(object sender, EventArgs e)
     {
       mainFormControllerBindingSource.DataSource = Controller;
+      // Mono drops the designer's DataMember, which is set before its DataSource, and does not
+      // follow the controller's PropertyChanged through it, so both are done here.
+      jobsBindingSource.DataMember = "Jobs";
+      Controller.PropertyChanged += (o, args) => mainFormControllerBindingSource.ResetBindings(false);
       extendedGrid1.ShowCheckBoxColumn = true;
       extendedGrid1.AddGroupByColumns(0, "Berater", "Mandant2");
       extendedGrid1.AddSortedColumns(0, "Datum");
