@@ -53,7 +53,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
       // 
       // button1
       // 
-      this.button1.DataBindings.Add(new System.Windows.Forms.Binding("Enabled", this.mainFormControllerBindingSource, "AnalyzeEnabled", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+      this.button1.DataBindings.Add(new System.Windows.Forms.Binding("Enabled", this.mainFormControllerBindingSource, "AnalyzeEnabled", true, System.Windows.Forms.DataSourceUpdateMode.Never));
       this.button1.Location = new System.Drawing.Point(0, 0);
       this.button1.Margin = new System.Windows.Forms.Padding(0, 0, 0, 5);
       this.button1.Name = "button1";

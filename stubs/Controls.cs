@@ -190,7 +190,7 @@ namespace Torderel.Framework.Windows.Controls
           gridRow.Cells[offset].Value = $"{new string(' ', 4 * level)}{property.DisplayName}: {group.Key} ({group.Count()})";
           gridRow.DefaultCellStyle.Font = new Font(Font, FontStyle.Bold);
           gridRow.DefaultCellStyle.BackColor = SystemColors.ControlLight;
-          if (offset == 1) gridRow.Cells[0] = new DataGridViewTextBoxCell { ReadOnly = true };
+          if (offset == 1) gridRow.Cells[0].ReadOnly = true;
           var row = new ExtendedGridRow(gridRow, null);
           rows.Add(row);
           AddRows(row.Rows, group, level + 1, properties);

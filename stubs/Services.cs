@@ -282,7 +282,7 @@ namespace Torderel.Framework.Messages
     {
       var message = XDocument.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Messages.xml")).Root
         .Elements("Message").Single(m => (string)m.Attribute("Id") == id);
-      var result = MessageBox.Show(Form.ActiveForm, message.Value.Trim(), Form.ActiveForm?.Text ?? id,
+      var result = MessageBox.Show(message.Value.Trim(), Form.ActiveForm?.Text ?? id,
         (MessageBoxButtons)Enum.Parse(typeof(MessageBoxButtons), (string)message.Attribute("Buttons")),
         (MessageBoxIcon)Enum.Parse(typeof(MessageBoxIcon), (string)message.Attribute("Icon")));
       return (T)Enum.Parse(typeof(T), result.ToString());
