@@ -16,7 +16,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
 {
   public sealed class MainFormController : Controller, INotifyPropertyChanged
   {
-    private List<AnalyzeJob> internaljobs;
+    private List<AnalyzeJob> internaljobs = new List<AnalyzeJob>();
     private bool analyzeEnabled=true;
     /// <summary>
     /// Filled from the shared "Admin" state; the form appends an administrator marker to its title

@@ -102,13 +102,13 @@ namespace Torderel.Tool.ErgSteu.Cleantool.Tests
       new ToolRun().Run(form =>
       {
         form.Controller.WorkItem.Services.Add<IMessageManager>(answers);
-        ToolRun.Click(form, "button1");
         ToolRun.Click(form, "button2");
+        ToolRun.Click(form, "button1");
         ToolRun.Check(form, 2);
         ToolRun.Click(form, "button2");
         ToolRun.Check(form, 2, 1);
         ToolRun.Click(form, "button2");
-        // Nothing checked; a test job only; a successful send job beside it.
+        // Nothing checked, before any analysis; a test job only; a successful send job beside it.
         Assert.Equal(new[] { "TBX25813", "TBX25815", "TBX25814" }, answers.Asked);
         ToolRun.Click(form, "button1");
         Assert.Equal(6, ToolRun.Shown(form).Count);
