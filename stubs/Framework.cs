@@ -104,7 +104,6 @@ namespace Torderel.Framework.Collections
   /// <summary>The items or child work items of a work item; AddNew builds a new one in the owner.</summary>
   public sealed class ManagedObjectCollection
   {
-    private readonly List<object> items = new List<object>();
     private readonly WorkItem owner;
 
     internal ManagedObjectCollection(WorkItem owner)
@@ -121,7 +120,6 @@ namespace Torderel.Framework.Collections
     {
       var item = owner.Build(type);
       if (item is WorkItem child) child.Parent = owner;
-      items.Add(item);
       return item;
     }
   }
@@ -138,7 +136,7 @@ namespace Torderel.Framework.Collections
       set
       {
         values[key] = value;
-        if (handlers.TryGetValue(key, out var handler)) handler(this, new StateChangedEventArgs(key, value));
+        if (handlers.TryGetValue(key, out var handler)) handler(this, new StateChangedEventArgs(value));
       }
     }
 
@@ -288,13 +286,10 @@ namespace Torderel.Framework.StateModel
 
   public sealed class StateChangedEventArgs : EventArgs
   {
-    public StateChangedEventArgs(string key, object newValue)
+    public StateChangedEventArgs(object newValue)
     {
-      Key = key;
       NewValue = newValue;
     }
-
-    public string Key { get; }
 
     public object NewValue { get; }
   }

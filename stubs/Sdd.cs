@@ -45,8 +45,6 @@ namespace Torderel.Sdd.Data.ClientInterfaces
 
     public string Contract { get; set; }
 
-    public string DataEnvironment { get; set; }
-
     public string Filter { get; set; }
   }
 
@@ -98,13 +96,13 @@ namespace Torderel.Sdd.Data.ClientInterfaces
     public Request CreateDataObjectCollectionAccessReadRequest(string dataObject, string contract,
       string dataEnvironment, string filterExpression)
     {
-      return new Request { Collection = true, DataObject = dataObject, Contract = contract, DataEnvironment = dataEnvironment, Filter = filterExpression };
+      return new Request { Collection = true, DataObject = dataObject, Contract = contract, Filter = filterExpression };
     }
 
     public Request CreateDataObjectAccessReadRequest(string dataObject, string contract, string dataEnvironment,
       string idFilter)
     {
-      return new Request { DataObject = dataObject, Contract = contract, DataEnvironment = dataEnvironment, Filter = idFilter };
+      return new Request { DataObject = dataObject, Filter = idFilter };
     }
   }
 
@@ -327,13 +325,7 @@ namespace Torderel.Framework.Dataelements
   {
     public DataelementAttribute(int id, string contract)
     {
-      Id = id;
-      Contract = contract;
     }
-
-    public int Id { get; }
-
-    public string Contract { get; }
   }
 
   public sealed class DataelementValueTypeConverter : TypeConverter

@@ -126,15 +126,6 @@ namespace Torderel.Framework.PresentationModel.Skinning
 
   public sealed class Skin
   {
-    public Skin(string name, Uri location)
-    {
-      Name = name;
-      Location = location;
-    }
-
-    public string Name { get; }
-
-    public Uri Location { get; }
   }
 
   public interface ISkinningManager
@@ -165,7 +156,7 @@ namespace Torderel.Framework.PresentationModel.Skinning
 
     public Skin AddNewSkin(string name, Uri location)
     {
-      return skins[name] = new Skin(name, location);
+      return skins[name] = new Skin();
     }
 
     public void AddNewSkinBuilder(Type builderType)
@@ -186,12 +177,9 @@ namespace Torderel.Framework.Security.DataObjectLocking
   {
     public ConsultantClientDescriptor(string role, int consultant, int client)
     {
-      Role = role;
       Consultant = consultant;
       Client = client;
     }
-
-    public string Role { get; }
 
     public int Consultant { get; }
 
@@ -211,23 +199,18 @@ namespace Torderel.Framework.Security.Authorization
 
   public sealed class ResourceInfo
   {
-    private ResourceInfo(string toolNumber, Uri resource, ConsultantClientDescriptor consultantClient)
+    private ResourceInfo(ConsultantClientDescriptor consultantClient)
     {
-      ToolNumber = toolNumber;
-      Resource = resource;
       ConsultantClient = consultantClient;
     }
 
-    public string ToolNumber { get; }
-
-    public Uri Resource { get; }
-
+    /// <summary>The stand-in answers for the tool's one resource, so only the pair is kept.</summary>
     public ConsultantClientDescriptor ConsultantClient { get; }
 
     public static ResourceInfo CreateResourceInfoForOrdinalResourceRequest(string toolNumber, Uri resource,
       ConsultantClientDescriptor consultantClient)
     {
-      return new ResourceInfo(toolNumber, resource, consultantClient);
+      return new ResourceInfo(consultantClient);
     }
   }
 
