@@ -247,12 +247,12 @@ namespace Torderel.Tool.ErgSteu.Cleantool
 
             using (var scope = new TraceScope(OpCodes.ToolsErgSteu.DeleteCleanTool, "DeleteJobs"))
             {
+                // Returns only the jobs the clean service actually deleted; every path returns a
+                // list, never null.
+                var deleted = cleanService.Delete(analyzeJobs);
                 scope.Done();
+                return deleted;
             }
-
-            // Returns only the jobs the clean service actually deleted; every path returns a list,
-            // never null.
-            return cleanService.Delete(analyzeJobs);
         }
     }
 }

@@ -76,8 +76,8 @@ namespace Torderel.Tool.ErgSteu.Cleantool
     [UsedImplicitly]
     public void OnJobsChanged(object sender, StateChangedEventArgs args)
     {
-      // A NewValue that is not a List<AnalyzeJob> leaves internaljobs null.
-      internaljobs = args.NewValue as List<AnalyzeJob>;
+      // A NewValue that is not a List<AnalyzeJob> leaves internaljobs empty.
+      internaljobs = args.NewValue as List<AnalyzeJob> ?? new List<AnalyzeJob>();
       SetJobs();
     }
 

@@ -35,13 +35,13 @@ namespace Torderel.Tool.ErgSteu.Cleantool
 
     /// <summary>
     /// Returns true when the largest loaded number is above 99999, which means six or more digits.
-    /// For example, a maximum of 123456 gives true and 98765 gives false.
+    /// For example, a maximum of 123456 gives true and 98765 gives false. No loaded number gives false.
     /// </summary>
     public bool RetrieveBaseNumber()
     {
       ReadIds();
 
-      return sddNrs.Max(item => item.Nr) > 99999;
+      return sddNrs.Any() && sddNrs.Max(item => item.Nr) > 99999;
     }
 
     private void ReadIds()

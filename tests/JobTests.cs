@@ -58,12 +58,13 @@ namespace Torderel.Tool.ErgSteu.Cleantool.Tests
       });
     }
 
-    [Fact]
-    public void AnalyzeWithoutClientNumbersAboveFiveDigitsShowsTheGrantedPairsWithShortClientNumbers()
+    [Theory]
+    [InlineData("<Mandanten><Mandant ID=\"00000000-0000-0000-0000-000000000068\" Nummer=\"12345\" Typ=\"2\" /></Mandanten>")]
+    [InlineData("<Mandanten />")]
+    public void AnalyzeWithoutClientNumbersAboveFiveDigitsShowsTheGrantedPairsWithShortClientNumbers(string masterData)
     {
       var run = new ToolRun(false, "7/1200345;8/34567");
-      File.WriteAllText(Path.Combine(run.DataFolder, "Mandanten.xml"),
-        "<Mandanten><Mandant ID=\"00000000-0000-0000-0000-000000000068\" Nummer=\"12345\" Typ=\"2\" /></Mandanten>");
+      File.WriteAllText(Path.Combine(run.DataFolder, "Mandanten.xml"), masterData);
       run.Run(form =>
       {
         ToolRun.Click(form, "button1");
