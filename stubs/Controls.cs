@@ -94,11 +94,6 @@ namespace Torderel.Framework.Windows.Controls
       AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells;
       // A checkbox counts as soon as it is clicked, not only when its cell is left.
       CurrentCellDirtyStateChanged += (s, e) => CommitEdit(DataGridViewDataErrorContexts.Commit);
-      CellDoubleClick += (s, e) =>
-      {
-        if (e.RowIndex >= 0 && Rows[e.RowIndex].Tag is ExtendedGridRow row && row.BindedObject == null)
-          row.Expanded = !row.Expanded;
-      };
     }
 
     /// <summary>The grid builds its rows itself and rebuilds them when a binding list reports a change.</summary>

@@ -254,7 +254,6 @@ namespace Torderel.Framework.EventModel
 {
   public enum ThreadOption
   {
-    Publisher,
     UserInterface
   }
 }

@@ -59,7 +59,7 @@ namespace Torderel.Framework.Environment
     }
 
     public ApplicationComponent CurrentApplicationComponent =>
-      new ApplicationComponent { ConfigPath = settings["ConfigPath"], ProgPath = settings["ProgPath"] };
+      new ApplicationComponent { ConfigPath = settings["ConfigPath"] };
 
     public ApplicationComponent GetComponent(string id)
     {
@@ -146,7 +146,6 @@ namespace Torderel.Framework.PresentationModel.Skinning
   public sealed class SkinningManager : ISkinningManager
   {
     private readonly Dictionary<string, Skin> skins = new Dictionary<string, Skin>();
-    private readonly List<Type> builders = new List<Type>();
 
     public ICollection<Skin> Skins => skins.Values;
 
@@ -161,7 +160,6 @@ namespace Torderel.Framework.PresentationModel.Skinning
 
     public void AddNewSkinBuilder(Type builderType)
     {
-      builders.Add(builderType);
     }
 
     public Skin GetSkin(string name)
