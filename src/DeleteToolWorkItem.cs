@@ -109,22 +109,21 @@ namespace Torderel.Tool.ErgSteu.Cleantool
             var sddService = Items.AddNew<SddService>();
             var analyzeJobs = cleanService.Analyze();
             var baseNumber = sddService.RetrieveBaseNumber();
-            var stubWorkspace = new List<string>();
+            var acceptedKeys = new List<string>();
             var isAdmin = IsAdmin();
             var toIgnore = new List<string>();
             // The filter is evaluated lazily for each job as the loop advances, so once a key has
-            // been accepted into stubWorkspace, later jobs with the same key are skipped unless
+            // been accepted into acceptedKeys, later jobs with the same key are skipped unless
             // the key is also in toIgnore; FindAll at the end still keeps every job whose key was
             // accepted.
             foreach (var analyzeJob in analyzeJobs.Where(analyzeJob =>
-                !stubWorkspace.Contains(analyzeJob.Key) || toIgnore.Contains(analyzeJob.Key)))
+                !acceptedKeys.Contains(analyzeJob.Key) || toIgnore.Contains(analyzeJob.Key)))
             {
-                // This is equivalent to isAdmin || !baseNumber: admins, and everyone when no base
-                // number exists, are accepted here, and only non-admins with a base number go
-                // through the client lookup below.
-                if (isAdmin && baseNumber || !baseNumber)
+                // Admins, and everyone when no base number exists, are accepted here, and only
+                // non-admins with a base number go through the client lookup below.
+                if (isAdmin || !baseNumber)
                 {
-                    stubWorkspace.Add(analyzeJob.Key);
+                    acceptedKeys.Add(analyzeJob.Key);
                 }
                 else
                 {
@@ -154,7 +153,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
                                     sddNr.Steuernummer.Equals(analyzeJob.Steuernummer))
                                 {
                                     analyzeJob.ClientNrSdd = sddNr.Nr;
-                                    stubWorkspace.Add(analyzeJob.Key);
+                                    acceptedKeys.Add(analyzeJob.Key);
                                     break;
                                 }
                             }
@@ -163,7 +162,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
                         }
                         else
                         {
-                            stubWorkspace.Add(analyzeJob.Key);
+                            acceptedKeys.Add(analyzeJob.Key);
                         }
                     }
                 }
@@ -173,19 +172,19 @@ namespace Torderel.Tool.ErgSteu.Cleantool
             // no base number exists, are narrowed here by the authorization service.
             if (!baseNumber && !isAdmin)
             {
-                stubWorkspace = Check(stubWorkspace);
+                acceptedKeys = Check(acceptedKeys);
             }
 
             // Every job whose key survived stays in the list, not just the first job for each key.
-            analyzeJobs = analyzeJobs.FindAll(item => stubWorkspace.Contains(item.Key));
+            analyzeJobs = analyzeJobs.FindAll(item => acceptedKeys.Contains(item.Key));
             State["Jobs"] = analyzeJobs;
         }
 
-        private List<string> Check(List<string> list2Check)
+        private List<string> Check(List<string> keys)
         {
             var toolUri = NukoHelper.GenerateResourceUriFromRole("0000");
             var result = new List<string>();
-            foreach (var item in list2Check)
+            foreach (var item in keys)
             {
                 // A key has the form consultant|client|tax number, so "7|345|…" gives consultant 7
                 // and client 345; keys whose client part is longer than five characters are never
@@ -198,11 +197,11 @@ namespace Torderel.Tool.ErgSteu.Cleantool
                     var consultantClientBase = new ConsultantClientDescriptor("0000", berater, mandant);
 
                     // generate resource with T-Number and uri
-                    var constraints = ResourceInfo.CreateResourceInfoForOrdinalResourceRequest("T0000025", toolUri,
+                    var resourceInfo = ResourceInfo.CreateResourceInfoForOrdinalResourceRequest("T0000025", toolUri,
                         consultantClientBase);
                     // Rights are checked for each consultant and client against the resource built
                     // from role "0000", and only the keys the service allows are returned.
-                    if (authorizationService.IsAllowed(constraints))
+                    if (authorizationService.IsAllowed(resourceInfo))
                     {
                         result.Add(item);
                     }
