@@ -22,15 +22,15 @@ namespace Torderel.Tool.ErgSteu.Cleantool
   {
     private readonly IRequestHandler requestHandler;
     private readonly IRequestHelper requestHelper;
-    private readonly ITaxNumberManager tacNumberManager;
+    private readonly ITaxNumberManager taxNumberManager;
     private List<SddNr> sddNrs;
 
     [InjectionConstructor]
-    public SddService([ServiceDependency] IRequestHandler requestHandler, [ServiceDependency] IRequestHelper requestHelper, [ServiceDependency] ITaxNumberManager tacNumberManager)
+    public SddService([ServiceDependency] IRequestHandler requestHandler, [ServiceDependency] IRequestHelper requestHelper, [ServiceDependency] ITaxNumberManager taxNumberManager)
     {
       this.requestHandler = requestHandler;
       this.requestHelper = requestHelper;
-      this.tacNumberManager = tacNumberManager;
+      this.taxNumberManager = taxNumberManager;
     }
 
     /// <summary>
@@ -69,8 +69,8 @@ namespace Torderel.Tool.ErgSteu.Cleantool
           var browse = response.Get<Browse>();
           // Entries need an ID and a Typ. Nummer must be above 9999, so 9999, which the server
           // filter lets through, is dropped here.
-          sddNrs.AddRange(browse.Mandanten.Where(browse1 => browse1.IDSpecified && browse1.Nummer > 9999 && browse1.TypSpecified &&
-                                                            (int?) browse1.Typ > 1).Select(browse1 => new SddNr((Guid) browse1.ID, browse1.Nummer)));
+          sddNrs.AddRange(browse.Mandanten.Where(mandant => mandant.IDSpecified && mandant.Nummer > 9999 && mandant.TypSpecified &&
+                                                            mandant.Typ > 1).Select(mandant => new SddNr(mandant.ID, mandant.Nummer)));
         }
       }
     }
@@ -84,11 +84,11 @@ namespace Torderel.Tool.ErgSteu.Cleantool
     {
       if (withbaseNumber == false)
       {
-        var l = clientnr.ToString();
-        return sddNrs.FindAll(item => item.MdtNummerShort.Equals(l)).ToList();
+        var shortNumber = clientnr.ToString();
+        return sddNrs.FindAll(item => item.MdtNummerShort.Equals(shortNumber));
       }
 
-      return sddNrs.FindAll(item => item.Nr == clientnr).ToList();
+      return sddNrs.FindAll(item => item.Nr == clientnr);
     }
 
     public void ReadSteuernummer(SddNr sddnr)
@@ -109,14 +109,14 @@ namespace Torderel.Tool.ErgSteu.Cleantool
       }
     }
 
-    private void ParseHauptfinanzamt(SddNr sddnr, Torderel.Toolbox.Tool.Sdd.SDD s)
+    private void ParseHauptfinanzamt(SddNr sddnr, Torderel.Toolbox.Tool.Sdd.SDD sdd)
     {
       try
       {
         // Uses the first client-company relationship. Any failure along this chain stores an empty
         // tax number.
-        var mandant = s.Beziehungen.GetBeziehungMandantUnternehmenByMandantID(sddnr.Id);
-        var unternehmen = s.UnternehmenVereinigungen.GetByID(mandant[0].Mandant.Unternehmen.ID);
+        var mandant = sdd.Beziehungen.GetBeziehungMandantUnternehmenByMandantID(sddnr.Id);
+        var unternehmen = sdd.UnternehmenVereinigungen.GetByID(mandant[0].Mandant.Unternehmen.ID);
         var betriebsWohnsitz = Hauptfinanzamt(unternehmen);
         sddnr.Steuernummer = ConvertTaxNumber(betriebsWohnsitz.Steuernummer, betriebsWohnsitz.Finanzamt.GetFinanzamtByID().Nummer);
       }
@@ -126,11 +126,11 @@ namespace Torderel.Tool.ErgSteu.Cleantool
       }
     }
 
-    private string ConvertTaxNumber(string haupSteuernummer, ulong nummer)
+    private string ConvertTaxNumber(string hauptSteuernummer, ulong nummer)
     {
       // Only a ReturnCode of 0 gives the expanded tax number; any other result gives an empty
       // string.
-      var result = tacNumberManager.Check(haupSteuernummer, nummer.ToString());
+      var result = taxNumberManager.Check(hauptSteuernummer, nummer.ToString());
       if (result.ReturnCode == 0)
         return result.ExpandedTaxNumber;
       return String.Empty;
