@@ -61,7 +61,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
       this.button1.TabIndex = 1;
       this.button1.Text = "Bestand analysieren";
       this.button1.UseVisualStyleBackColor = true;
-      this.button1.Click += new System.EventHandler(this.BestandAnalysiereClick);
+      this.button1.Click += new System.EventHandler(this.BestandAnalysierenClick);
       // 
       // mainFormControllerBindingSource
       // 

@@ -23,19 +23,19 @@ namespace Torderel.Tool.ErgSteu.Cleantool
       InitializeComponent();
     }
 
-    private void BestandAnalysiereClick(object sender, EventArgs e)
+    private void BestandAnalysierenClick(object sender, EventArgs e)
     {
       Cursor = Cursors.WaitCursor;
       // The current group-by columns are saved and removed before analysis, and the same grouping
       // is put back after the top-level rows are expanded.
-      var columsort = extendedGrid1.GroupedColumns(0);
+      var groupedColumns = extendedGrid1.GroupedColumns(0);
       extendedGrid1.RemoveAllGroupByColumns(0);
       Controller.Analyze();
       foreach (var row in extendedGrid1.GetToplevelRows())
       {
         row.Expanded = true;
       }
-      extendedGrid1.AddGroupByColumns(0, columsort.ToArray());
+      extendedGrid1.AddGroupByColumns(0, groupedColumns.ToArray());
       
       Cursor = Cursors.Default;
     }
@@ -58,8 +58,8 @@ namespace Torderel.Tool.ErgSteu.Cleantool
     {
       // Checked rows whose bound object is not an AnalyzeJob give null entries. The query stays
       // lazy until Delete turns it into a list.
-      var checkeds = extendedGrid1.CheckedData.Rows.Select(item => item.BindedObject as AnalyzeJob);
-      Controller.Delete(checkeds);
+      var checkedJobs = extendedGrid1.CheckedData.Rows.Select(item => item.BindedObject as AnalyzeJob);
+      Controller.Delete(checkedJobs);
     }
 
     private void helpButton1_Click(object sender, EventArgs e)

@@ -1,8 +1,8 @@
 /*
  * Keeps the job list that arrives through shared "Jobs" state and publishes a fresh copy of it for
- * the bound grid. A state change fills internaljobs, and SetJobs then replaces Jobs, which raises
+ * the bound grid. A state change fills internalJobs, and SetJobs then replaces Jobs, which raises
  * PropertyChanged. Delete passes the checked jobs to the work item. It then removes from
- * internaljobs only the jobs the work item returns and publishes the list again.
+ * internalJobs only the jobs the work item returns and publishes the list again.
  */
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,7 +16,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
 {
   public sealed class MainFormController : Controller, INotifyPropertyChanged
   {
-    private List<AnalyzeJob> internaljobs = new List<AnalyzeJob>();
+    private List<AnalyzeJob> internalJobs = new List<AnalyzeJob>();
     private bool analyzeEnabled=true;
     /// <summary>
     /// Filled from the shared "Admin" state; the form appends an administrator marker to its title
@@ -76,15 +76,15 @@ namespace Torderel.Tool.ErgSteu.Cleantool
     [UsedImplicitly]
     public void OnJobsChanged(object sender, StateChangedEventArgs args)
     {
-      // A NewValue that is not a List<AnalyzeJob> leaves internaljobs empty.
-      internaljobs = args.NewValue as List<AnalyzeJob> ?? new List<AnalyzeJob>();
+      // A NewValue that is not a List<AnalyzeJob> leaves internalJobs empty.
+      internalJobs = args.NewValue as List<AnalyzeJob> ?? new List<AnalyzeJob>();
       SetJobs();
     }
 
     private void SetJobs()
     {
-      // ToList makes a new list instance, while internaljobs stays the list that Delete edits.
-      Jobs = internaljobs.ToList();
+      // ToList makes a new list instance, while internalJobs stays the list that Delete edits.
+      Jobs = internalJobs.ToList();
     }
 
     private List<AnalyzeJob> jobs;
@@ -99,15 +99,15 @@ namespace Torderel.Tool.ErgSteu.Cleantool
 
     internal void Delete(IEnumerable<AnalyzeJob> checkedItems)
     {
-      var checkedSDDJobs= checkedItems as List < AnalyzeJob > ?? checkedItems.ToList();
+      var checkedJobs = checkedItems as List<AnalyzeJob> ?? checkedItems.ToList();
       // Returns null when WorkItem is not a DeleteToolWorkItem. In that case the list is left
       // unchanged.
-      var del = (WorkItem as DeleteToolWorkItem)?.DeleteJobs(checkedSDDJobs);
+      var deleted = (WorkItem as DeleteToolWorkItem)?.DeleteJobs(checkedJobs);
      
-      if (del == null) return;
-      foreach (var item in del)
+      if (deleted == null) return;
+      foreach (var item in deleted)
       {
-        internaljobs.Remove(item);
+        internalJobs.Remove(item);
       }
       SetJobs();
     }

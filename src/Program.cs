@@ -38,8 +38,8 @@ namespace Torderel.Tool.ErgSteu.Cleantool
 
     protected override void Start()
     {
-      var wi = RootWorkItem.WorkItems.AddNew<DeleteToolWorkItem>();
-      wi.Run();
+      var workItem = RootWorkItem.WorkItems.AddNew<DeleteToolWorkItem>();
+      workItem.Run();
     }
   }
 }
