@@ -85,10 +85,10 @@ namespace Torderel.Tool.ErgSteu.Cleantool
                 // setup is left as it is, and nothing happens when either service is null.
                 if (skinningManager.Skins.Count == 0)
                 {
-                    var servicesDir = new DirectoryInfo(
+                    var skinDir = new DirectoryInfo(
                         $"{RootWorkItem.Services.Get<IEnvironmentManager>().GetComponent("B0001505").ProgPath}\\Skins\\TORDEREL");
                     // ReSharper disable once AssignNullToNotNullAttribute
-                    var skin = RootWorkItem.Services.Get<ISkinningManager>().AddNewSkin("TORDEREL", new Uri(servicesDir.FullName));
+                    var skin = RootWorkItem.Services.Get<ISkinningManager>().AddNewSkin("TORDEREL", new Uri(skinDir.FullName));
                     // Every type in the catalog that implements ISkinBuilder is registered before
                     // the skin is activated and skinning is enabled.
                     foreach (Type current in typeCatalog.FindAll((key, reflectedType) =>

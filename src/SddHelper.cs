@@ -81,7 +81,7 @@ namespace Torderel.Tool.ErgSteu.Cleantool
         StringBuilder key = new StringBuilder();
         key.AppendFormat("{0}", cloneObject.GetType());
         var keyString = key.ToString();
-        if(!serializerCache.TryGetValue(key.ToString(), out var serializer))
+        if(!serializerCache.TryGetValue(keyString, out var serializer))
         {
           serializer = new XmlSerializer(cloneObject.GetType());
           serializerCache[keyString] = serializer;
